@@ -1,0 +1,14 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+
+/// <summary>
+/// Names one of the three space axes, X, Y or Z.
+/// </summary>
+[Serializable]
+public enum ConstraintAxis
+{
+	X,
+	Y,
+	Z
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using System;
+using UnityEngine.UI;
+
+/// <summary>
+/// Every callback is empty; the component does nothing when attached.
+/// </summary>
+[Serializable]
+public class tests : MonoBehaviour
+{
+	public tests()
+	{
+	}
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void OnGUI()
+	{
+	}
+
+	public virtual void Update()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+}
