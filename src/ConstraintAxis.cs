@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 
 /// <summary>
 /// Names one of the three space axes, X, Y or Z.

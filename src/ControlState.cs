@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 
 /// <summary>
 /// Steps of touch input, from waiting for the first finger through moving, zooming or rotating.

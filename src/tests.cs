@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.UI;
 
 /// <summary>
 /// Every callback is empty; the component does nothing when attached.

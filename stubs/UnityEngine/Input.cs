@@ -1,0 +1,98 @@
+// Stand-in for the Unity engine: the device (location, gyroscope, touches, mouse, screen) whose
+// values the host sets for each frame, and the frame's time.
+namespace UnityEngine
+{
+    public struct LocationInfo
+    {
+        public float latitude;
+        public float longitude;
+    }
+
+    public class LocationService
+    {
+        public bool isEnabledByUser { get; set; }
+
+        public LocationInfo lastData { get; set; }
+
+        /// <summary>The host feeds the fixes into lastData.</summary>
+        public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters)
+        {
+        }
+    }
+
+    public class Gyroscope
+    {
+        public bool enabled { get; set; }
+
+        public Quaternion attitude { get; set; } = Quaternion.identity;
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved
+    }
+
+    public struct Touch
+    {
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public float deltaTime;
+        public TouchPhase phase;
+    }
+
+    public static class Input
+    {
+        public static LocationService location { get; set; } = new LocationService();
+
+        public static Gyroscope gyro { get; set; } = new Gyroscope();
+
+        public static Touch[] touches { get; set; } = new Touch[0];
+
+        public static Vector3 mousePosition { get; set; }
+
+        internal static bool mouseButtonDown;
+
+        public static int touchCount
+        {
+            get { return touches.Length; }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            return touches[index];
+        }
+
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == 0 && mouseButtonDown;
+        }
+    }
+
+    public static class SystemInfo
+    {
+        public static bool supportsGyroscope { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 480;
+
+        public static int height { get; set; } = 800;
+
+        public static int sleepTimeout { get; set; }
+    }
+
+    public static class Time
+    {
+        public static float deltaTime
+        {
+            get { return 0.02f; }
+        }
+
+        public static float timeScale
+        {
+            get { return 1; }
+        }
+    }
+}
