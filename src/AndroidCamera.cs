@@ -539,9 +539,9 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         float degToRad = 0.017453292f;
         // These two lines project the calibrated latitude and longitude onto a plane around
         // conversionCoord, with 6371000 as the earth radius in metres. Near the origin, a
-        // longitude difference of 0.001 degrees gives about 6371000 * 0.001 * 0.017453 ≈ 111 m on
-        // x.
-        result.x = 6371000 * UnityEngine.Mathf.Cos(degToRad * result.y) * UnityEngine.Mathf.Sin(degToRad * result.x);
+        // longitude difference of 0.001 degrees gives about 6371000 * cos(37.775) * 0.001 *
+        // 0.017453 ≈ 88 m on x.
+        result.x = 6371000 * UnityEngine.Mathf.Cos(degToRad * (UnityEngine.Input.location.lastData.latitude + calibrateVal.y)) * UnityEngine.Mathf.Sin(degToRad * result.x);
         // This is the north-south distance from the origin latitude, in metres, and it becomes
         // world z. It uses the full calibrated latitude, not the difference held in result.y.
         result.y = 6371000 * (UnityEngine.Mathf.Cos(conversionCoord.y * degToRad) * UnityEngine.Mathf.Sin((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * degToRad) - UnityEngine.Mathf.Sin(conversionCoord.y * degToRad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * degToRad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.longitude + calibrateVal.x - conversionCoord.x) * degToRad));

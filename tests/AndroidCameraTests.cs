@@ -19,12 +19,12 @@ public class AndroidCameraTests
         script.XMLFile = new TextAsset("<assets/>");
         script.icon_3d = icon.transform;
         Input.location.isEnabledByUser = true;
-        Input.location.lastData = new LocationInfo { latitude = 37.776047f, longitude = 20.88951f };
+        Input.location.lastData = new LocationInfo { latitude = 37.776047f, longitude = 20.89051f };
 
         Host.Frame();
 
         Vector3 position = main.transform.position;
-        Assert.Equal(0, position.x, 0.5f);
+        Assert.Equal(87.9f, position.x, 0.5f);
         Assert.Equal(2.7f, position.y, 0.01f);
         Assert.Equal(111.2f, position.z, 0.5f);
     }
