@@ -99,7 +99,7 @@ public static class Scenes
     }
 
     /// <summary>
-    /// One line of input, then one frame: gps LAT LON, gyro X Y Z W, tap X Y [TEXT], drag X Y DX
+    /// One line of input, then one frame: gps [LAT LON], gyro X Y Z W, tap X Y [TEXT], drag X Y DX
     /// DY, send OBJECT MESSAGE [ARG], join, leave, or an empty line.
     /// </summary>
     public static void Feed(string line)
@@ -108,13 +108,17 @@ public static class Scenes
         float[] number = word.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : 0).ToArray();
         if (frames++ == 0)
         {
-            // The location service is on when the first line is a fix.
+            // The location service is on when the first line is a gps line.
             Input.location.isEnabledByUser = word.Length > 0 && word[0] == "gps";
         }
         switch (word.Length > 0 ? word[0] : "")
         {
             case "gps":
-                Input.location.lastData = new LocationInfo { latitude = number[0], longitude = number[1] };
+                // A bare "gps" first line turns the service on before its first fix.
+                if (number.Length > 1)
+                {
+                    Input.location.lastData = new LocationInfo { latitude = number[0], longitude = number[1] };
+                }
                 break;
             case "gyro":
                 Input.gyro.attitude = new Quaternion(number[0], number[1], number[2], number[3]);

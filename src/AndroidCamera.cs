@@ -195,7 +195,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         skyPosition.x = 862.0623f;
         skyPosition.y = 0;
         skyPosition.z = 821.9686f;
-        skyRotation.Set(0, 0, 0, 0);
+        skyRotation.Set(0, 0, 0, 1);
         daySkyBox = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyDay"), skyPosition, skyRotation));
         nightSkyBox = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyNight"), skyPosition, skyRotation));
         sunLight = UnityEngine.GameObject.Find("sunLight");
@@ -283,6 +283,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
         string ipAddress;
         string port;
+        int parsedPort;
         float scale;
         UnityEngine.Rect lastRect;
         int touchIndex;
@@ -352,8 +353,12 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                     }
                 }
                 remoteIP = UnityEngine.GUILayout.TextField(remoteIP, textFieldStyle, UnityEngine.GUILayout.ExpandWidth(true));
-                // parseInt reads the port text back every frame while the menu is open.
-                remotePort = UnityScript.Lang.UnityBuiltins.parseInt(UnityEngine.GUILayout.TextField(remotePort.ToString(), textFieldStyle, UnityEngine.GUILayout.ExpandWidth(true)));
+                // The port text is read back every frame while the menu is open. A value that does
+                // not parse leaves the old port in place.
+                if (int.TryParse(UnityEngine.GUILayout.TextField(remotePort.ToString(), textFieldStyle, UnityEngine.GUILayout.ExpandWidth(true)), out parsedPort))
+                {
+                    remotePort = parsedPort;
+                }
             }
             else
             {
@@ -458,10 +463,9 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             UnityEngine.GUILayout.EndHorizontal();
             UnityEngine.GUILayout.BeginHorizontal(UnityEngine.GUILayout.Width(UnityEngine.Screen.width), UnityEngine.GUILayout.Height(UnityEngine.Screen.height - 2));
             UnityEngine.GUILayout.FlexibleSpace();
-            // Screen.width and msgPic.width are both ints, so the division truncates before the
-            // +1. For example, a 1080-wide screen and a 512 picture give (1080-512-10)/512 = 1, so
-            // scale = 2.
-            scale = (UnityEngine.Screen.width - msgPic.width - 10) / msgPic.width + 1;
+            // The picture fills the screen width less 10, and its height takes the same scale, so
+            // it keeps its aspect. For example, a 480-wide screen and a 200 picture give scale 2.35.
+            scale = (float)(UnityEngine.Screen.width - msgPic.width - 10) / msgPic.width + 1;
             scrollPosition = UnityEngine.GUILayout.BeginScrollView(scrollPosition, false, true, UnityEngine.GUILayout.Width(UnityEngine.Screen.width), UnityEngine.GUILayout.Height(UnityEngine.Screen.height - 90));
             UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(5, 0, UnityEngine.Screen.width - 10, msgPic.height * scale), msgPic, UnityEngine.ScaleMode.StretchToFill, true);
             UnityEngine.GUILayout.Label(((string)string.Empty), UnityEngine.GUILayout.Width(UnityEngine.Screen.width - 50), UnityEngine.GUILayout.Height(msgPic.height * scale));
@@ -597,6 +601,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         return;
     }
 
+    [UnityEngine.RPC]
     public virtual void ReceiveInfoFromClient(string data)
     {
         return;
@@ -607,7 +612,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         UnityEngine.Quaternion target;
         float angle;
         UnityEngine.Vector3 position;
-        if (locationBool && !map_view)
+        if (locationBool && UnityEngine.Input.location.status == UnityEngine.LocationServiceStatus.Running && !map_view)
         {
             v = getCameraPos();
             position = transform.position;
@@ -668,8 +673,8 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         else
         {
             position = transform.position;
-            // Without location, or in map view, the camera is pinned at the fixed point (857, 826)
-            // on x and z.
+            // Without location or its first fix, or in map view, the camera is pinned at the fixed
+            // point (857, 826) on x and z.
             position.x = 857;
             position.z = 826;
             transform.position = position;

@@ -81,6 +81,7 @@ public class FPSCamera : MonoBehaviour
         });
     }
 
+    [RPC]
     public virtual void ReceiveInfoFromClient(String data)
     {
     }
@@ -96,7 +97,7 @@ public class FPSCamera : MonoBehaviour
         mat_ortho = Matrix4x4.Ortho(-ortho * cam.aspect, ortho * cam.aspect, -ortho, ortho, cam.near, cam.far);
         Vector3 position = new Vector3(862.0623f, 0, 821.9686f);
         Quaternion rotation = new Quaternion();
-        rotation.Set(0, 0, 0, 0);
+        rotation.Set(0, 0, 0, 1);
         daySkyBox = Instantiate((UnityEngine.Resources.Load("skyDay")), position, rotation) as GameObject;
         nightSkyBox = Instantiate((UnityEngine.Resources.Load("skyNight")), position, rotation) as GameObject;
         // Day covers local hours 6 through 20 inclusive. For example 20:59 is day, 21:00 is night
@@ -245,7 +246,12 @@ public class FPSCamera : MonoBehaviour
                 }
 
                 remoteIP = GUI.TextField(new Rect(10, 370, (Screen.width - 40) / 2, 80), remoteIP, textField);
-                remotePort = UnityScript.Lang.UnityBuiltins.parseInt(GUI.TextField(new Rect((Screen.width - 20) / 2 + 10, 370, (Screen.width - 20) / 2, 80), System.Convert.ToString(remotePort), textField));
+                int parsedPort;
+                // A value that does not parse leaves the old port in place.
+                if (int.TryParse(GUI.TextField(new Rect((Screen.width - 20) / 2 + 10, 370, (Screen.width - 20) / 2, 80), System.Convert.ToString(remotePort), textField), out parsedPort))
+                {
+                    remotePort = parsedPort;
+                }
             }
             else
             {

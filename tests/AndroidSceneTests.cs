@@ -33,6 +33,12 @@ public class AndroidSceneTests
         Play.Scene("android", "");
         Assert.Equal(857, Play.CameraPosition.x, 0.01f);
         Assert.Equal(826, Play.CameraPosition.z, 0.01f);
+
+        // Before the first fix the camera waits at the pinned point, then goes straight to the fix.
+        Play.Scene("android", "gps", "");
+        Assert.Equal(857, Play.CameraPosition.x, 0.01f);
+        Play.Lines(Origin);
+        Play.Near(new Vector3(0, 2.7f, 0), Play.CameraPosition, 0.01f);
     }
 
     [Fact]
@@ -125,7 +131,7 @@ public class AndroidSceneTests
         Assert.True(Play.Drawn("Box \"Artefact\""));
         Play.Lines("tap 240 740", "tap 240 400");
         Assert.True(Play.Drawn("Label \"St Pantes church.\""));
-        Assert.True(Play.Drawn("Texture \"church\""));
+        Assert.True(Play.Drawn("Texture \"church\" (5, 0, 470, 352.5)"));
         Play.Lines("drag 240 400 0 30", "");
         Assert.True(Play.Drawn("ScrollView \"(0.0, 30.0)\""));
         Play.Lines("tap 240 750", "");

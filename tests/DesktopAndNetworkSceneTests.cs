@@ -33,10 +33,13 @@ public class DesktopAndNetworkSceneTests
         Assert.True(Play.Drawn("Button \"Connect\""));
     }
 
-    [Fact]
-    public void PortThatIsNotANumberKeepsTheOldPort()
+    [Theory]
+    [InlineData("network", "", "tap 250 20 abc")]
+    [InlineData("desktop", "tap 100 35", "tap 300 400 abc")]
+    [InlineData("android", "tap 60 35", "tap 240 325 abc")]
+    public void PortThatIsNotANumberKeepsTheOldPort(string scene, string openMenu, string typePort)
     {
-        Play.Scene("network", "tap 250 20 abc", "");
+        Play.Scene(scene, openMenu, "", typePort, "");
         Assert.True(Play.Drawn("TextField \"25000\""));
     }
 

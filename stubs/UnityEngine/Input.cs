@@ -8,15 +8,41 @@ namespace UnityEngine
         public float longitude;
     }
 
+    public enum LocationServiceStatus
+    {
+        Stopped,
+        Initializing,
+        Running
+    }
+
     public class LocationService
     {
+        private LocationInfo data;
+        private bool started;
+        private bool hasFix;
+
         public bool isEnabledByUser { get; set; }
 
-        public LocationInfo lastData { get; set; }
+        /// <summary>Stopped until Start, then Initializing until the host has fed a fix.</summary>
+        public LocationServiceStatus status
+        {
+            get { return !started ? LocationServiceStatus.Stopped : hasFix ? LocationServiceStatus.Running : LocationServiceStatus.Initializing; }
+        }
 
         /// <summary>The host feeds the fixes into lastData.</summary>
+        public LocationInfo lastData
+        {
+            get { return data; }
+            set
+            {
+                data = value;
+                hasFix = true;
+            }
+        }
+
         public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters)
         {
+            started = true;
         }
     }
 

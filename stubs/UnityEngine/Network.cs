@@ -52,6 +52,11 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Marks a method that an RPC may call.</summary>
+    public class RPC : System.Attribute
+    {
+    }
+
     public struct NetworkViewID
     {
         internal int id;
