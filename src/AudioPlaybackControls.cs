@@ -25,27 +25,27 @@ public class AudioPlaybackControls : MonoBehaviour
     {
         // Buttons are drawn only within maxDistance, the same range Update uses for auto-play, so
         // the controls appear exactly while the clip can play by itself.
-        if (!(Vector3.Distance(cam.transform.position, ((Component)this.audio).transform.position) > ((AudioSource)this.audio).maxDistance))
+        if (!(Vector3.Distance(cam.transform.position, this.audio.transform.position) > this.audio.maxDistance))
         {
-            if (((AudioSource)this.audio).isPlaying)
+            if (this.audio.isPlaying)
             {
                 // The pause and play buttons share this 40x40 slot, 45 px left of centre. Stop
                 // sits 5 px right of centre, which leaves a 10 px gap.
-                if (GUI.Button(new Rect((float)(Screen.width / 2 - 45), (float)(Screen.height - 110), (float)40, (float)40), pauseButtonTex))
+                if (GUI.Button(new Rect(Screen.width / 2 - 45, Screen.height - 110, 40, 40), pauseButtonTex))
                 {
-                    ((AudioSource)this.audio).Pause();
+                    this.audio.Pause();
                     isPaused = true;
                 }
             }
-            else if (GUI.Button(new Rect((float)(Screen.width / 2 - 45), (float)(Screen.height - 110), (float)40, (float)40), playButtonTex))
+            else if (GUI.Button(new Rect(Screen.width / 2 - 45, Screen.height - 110, 40, 40), playButtonTex))
             {
-                ((AudioSource)this.audio).Play((ulong)0.0);
+                this.audio.Play(0);
                 isPaused = false;
             }
 
-            if (GUI.Button(new Rect((float)(Screen.width / 2 + 5), (float)(Screen.height - 110), (float)40, (float)40), stopButtonTex))
+            if (GUI.Button(new Rect(Screen.width / 2 + 5, Screen.height - 110, 40, 40), stopButtonTex))
             {
-                ((AudioSource)this.audio).Stop();
+                this.audio.Stop();
                 // Stop also sets isPaused, otherwise Update would restart the clip on the next
                 // frame.
                 isPaused = true;
@@ -58,13 +58,13 @@ public class AudioPlaybackControls : MonoBehaviour
         // Auto-play only runs while isPaused is false, so a manual pause or stop keeps the clip
         // silent until the play button clears the flag. Leaving range stops playback without
         // setting isPaused, so coming back in restarts it.
-        if (!isPaused && !((AudioSource)this.audio).isPlaying && !(Vector3.Distance(
+        if (!isPaused && !this.audio.isPlaying && !(Vector3.Distance(
                     cam.transform.position,
-                    ((Component)this.audio).transform.position) > ((AudioSource)this.audio).maxDistance))
-            this.audio.Play((ulong)0.0);
-        else if (!isPaused && ((AudioSource)this.audio).isPlaying && Vector3.Distance(
+                    this.audio.transform.position) > this.audio.maxDistance))
+            this.audio.Play(0);
+        else if (!isPaused && this.audio.isPlaying && Vector3.Distance(
                     cam.transform.position,
-                    ((Component)this.audio).transform.position) > ((AudioSource)this.audio).maxDistance)
-            ((AudioSource)this.audio).Stop();
+                    this.audio.transform.position) > this.audio.maxDistance)
+            this.audio.Stop();
     }
 }
