@@ -124,7 +124,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
     public virtual void OnNetworkLoadedLevel()
     {
         UnityEngine.Network.Instantiate(UnityEngine.Resources.Load("Player"), transform.position, transform.rotation, 0);
-        return;
     }
 
     public virtual void OnPlayerDisconnected(UnityEngine.NetworkPlayer player)
@@ -132,7 +131,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         int index = 0;
         // Matches the name Unity gives instances of the "Player" resource. Each object the player
         // left is removed along with its buffered RPCs, then all of the player's objects.
-        UnityEngine.GameObject[] objects = ((UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)));
+        UnityEngine.GameObject[] objects = (UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
         while (index < objects.Length)
         {
             if (objects[index].name == "Player(Clone)" && objects[index].networkView.owner == player)
@@ -144,13 +143,12 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         }
         UnityEngine.Network.RemoveRPCs(player);
         UnityEngine.Network.DestroyPlayerObjects(player);
-        return;
     }
 
     public virtual void OnConnectedToServer()
     {
         int index = 0;
-        UnityEngine.GameObject[] objects = ((UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)));
+        UnityEngine.GameObject[] objects = (UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
         while (index < objects.Length)
         {
             // Every object is told the level is loaded, and this class answers by spawning a
@@ -158,7 +156,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             objects[index].SendMessage("OnNetworkLoadedLevel", UnityEngine.SendMessageOptions.DontRequireReceiver);
             ++index;
         }
-        return;
     }
 
     public virtual void Start()
@@ -195,8 +192,8 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         skyPosition.y = 0;
         skyPosition.z = 821.9686f;
         skyRotation.Set(0, 0, 0, 1);
-        daySkyBox = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyDay"), skyPosition, skyRotation));
-        nightSkyBox = ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyNight"), skyPosition, skyRotation));
+        daySkyBox = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyDay"), skyPosition, skyRotation);
+        nightSkyBox = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyNight"), skyPosition, skyRotation);
         sunLight = UnityEngine.GameObject.Find("sunLight");
         // Sets the starting sky from the local hour. Update switches the sky at the same bounds.
         isDay = System.DateTime.Now.Hour >= 6 && System.DateTime.Now.Hour <= 20;
@@ -216,12 +213,11 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         showStandingManMSG = false;
         showArtefactMSG = false;
         // XMLFile must be assigned. parseXML searches this document.
-        xml.LoadXml(((string)XMLFile.text));
+        xml.LoadXml(XMLFile.text);
         style.wordWrap = true;
         timeleft = updateInterval;
         correctCameraGyro = false;
         useNavMesh = true;
-        return;
     }
 
     /// <summary>
@@ -259,24 +255,19 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             // -1 stops the screen from sleeping while the gyroscope drives the view.
             UnityEngine.Screen.sleepTimeout = -1;
         }
-        return;
     }
 
     public virtual void OnGUI()
     {
-        UnityEngine.GUIStyle boxStyle = null;
-        UnityEngine.GUIStyle buttonStyle = null;
-        UnityEngine.GUIStyle textFieldStyle = null;
-        UnityEngine.GUIStyle toggleStyle = null;
         // These styles are the skin's own objects, so setting the font changes every control that
         // uses the skin.
-        boxStyle = UnityEngine.GUI.skin.box;
+        UnityEngine.GUIStyle boxStyle = UnityEngine.GUI.skin.box;
         boxStyle.font = style.font;
-        buttonStyle = UnityEngine.GUI.skin.button;
+        UnityEngine.GUIStyle buttonStyle = UnityEngine.GUI.skin.button;
         buttonStyle.font = style.font;
-        textFieldStyle = UnityEngine.GUI.skin.textField;
+        UnityEngine.GUIStyle textFieldStyle = UnityEngine.GUI.skin.textField;
         textFieldStyle.font = style.font;
-        toggleStyle = UnityEngine.GUI.skin.toggle;
+        UnityEngine.GUIStyle toggleStyle = UnityEngine.GUI.skin.toggle;
         toggleStyle.font = style.font;
         UnityEngine.Ray ray = default(UnityEngine.Ray);
         UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
@@ -344,7 +335,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                     // it spawns its own Player, just as a client does in OnConnectedToServer.
                     UnityEngine.Network.InitializeServer(32, listenPort);
                     int index = 0;
-                    UnityEngine.GameObject[] objects = ((UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)));
+                    UnityEngine.GameObject[] objects = (UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
                     while (index < objects.Length)
                     {
                         objects[index].SendMessage("OnNetworkLoadedLevel", UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -365,7 +356,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                 {
                     UnityEngine.Network.Disconnect(200);
                     int index = 0;
-                    UnityEngine.GameObject[] objects = ((UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)));
+                    UnityEngine.GameObject[] objects = (UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
                     while (index < objects.Length)
                     {
                         // Only objects this peer owns are removed, after Disconnect has been
@@ -412,7 +403,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         // flag set here stops the next GUI events from picking again.
         if (!showStandingManMSG && !showMsg && !show_menu && !showArtefactMSG && UnityEngine.Input.touchCount == 1)
         {
-            ray = UnityEngine.Camera.main.ScreenPointToRay(((UnityEngine.Vector3)UnityEngine.Input.GetTouch(0).position));
+            ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.GetTouch(0).position);
             if (UnityEngine.Physics.Raycast(ray, out hit, float.PositiveInfinity))
             {
                 if (hit.collider.gameObject.name == "standing_man")
@@ -429,14 +420,14 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                     {
                         UnityEngine.Debug.Log(hit.collider.gameObject.name);
                         // Any other object name is looked up by id in the XML.
-                        parseXML(((string)hit.collider.gameObject.name));
+                        parseXML(hit.collider.gameObject.name);
                     }
                 }
             }
         }
         if (showStandingManMSG && !showMsg && !show_menu && !showArtefactMSG)
         {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(10, 10, UnityEngine.Screen.width - 20, UnityEngine.Screen.height - 20), ("Standing man"), boxStyle);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(10, 10, UnityEngine.Screen.width - 20, UnityEngine.Screen.height - 20), "Standing man", boxStyle);
             UnityEngine.GUI.Label(new UnityEngine.Rect(20, 70, UnityEngine.Screen.width - 50, UnityEngine.Screen.height - 80), "Go get the artefact behind St Pantes church !", style);
             if (UnityEngine.GUI.Button(new UnityEngine.Rect(20, UnityEngine.Screen.height - 100, UnityEngine.Screen.width - 40, 80), "ok", buttonStyle))
             {
@@ -445,7 +436,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         }
         if (showArtefactMSG && !showMsg && !show_menu && !showStandingManMSG)
         {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(10, 10, UnityEngine.Screen.width - 20, UnityEngine.Screen.height - 20), ("Artefact"), boxStyle);
+            UnityEngine.GUI.Box(new UnityEngine.Rect(10, 10, UnityEngine.Screen.width - 20, UnityEngine.Screen.height - 20), "Artefact", boxStyle);
             UnityEngine.GUI.Label(new UnityEngine.Rect(20, 70, UnityEngine.Screen.width - 50, UnityEngine.Screen.height - 80), "You've found the artefact !", style);
             if (UnityEngine.GUI.Button(new UnityEngine.Rect(20, UnityEngine.Screen.height - 100, UnityEngine.Screen.width - 40, 80), "ok", buttonStyle))
             {
@@ -454,7 +445,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         }
         if (showMsg)
         {
-            UnityEngine.GUI.Box(new UnityEngine.Rect(1, 1, UnityEngine.Screen.width - 2, UnityEngine.Screen.height - 2), ((string)string.Empty));
+            UnityEngine.GUI.Box(new UnityEngine.Rect(1, 1, UnityEngine.Screen.width - 2, UnityEngine.Screen.height - 2), string.Empty);
             UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(0, 0, UnityEngine.Screen.width, UnityEngine.Screen.height));
             UnityEngine.GUILayout.BeginHorizontal(UnityEngine.GUILayout.Width(UnityEngine.Screen.width), UnityEngine.GUILayout.Height(UnityEngine.Screen.height - 2));
             UnityEngine.GUILayout.FlexibleSpace();
@@ -467,8 +458,8 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             scale = (float)(UnityEngine.Screen.width - msgPic.width - 10) / msgPic.width + 1;
             scrollPosition = UnityEngine.GUILayout.BeginScrollView(scrollPosition, false, true, UnityEngine.GUILayout.Width(UnityEngine.Screen.width), UnityEngine.GUILayout.Height(UnityEngine.Screen.height - 90));
             UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(5, 0, UnityEngine.Screen.width - 10, msgPic.height * scale), msgPic, UnityEngine.ScaleMode.StretchToFill, true);
-            UnityEngine.GUILayout.Label(((string)string.Empty), UnityEngine.GUILayout.Width(UnityEngine.Screen.width - 50), UnityEngine.GUILayout.Height(msgPic.height * scale));
-            UnityEngine.GUILayout.Label(((string)descToShow), style, UnityEngine.GUILayout.ExpandHeight(true));
+            UnityEngine.GUILayout.Label(string.Empty, UnityEngine.GUILayout.Width(UnityEngine.Screen.width - 50), UnityEngine.GUILayout.Height(msgPic.height * scale));
+            UnityEngine.GUILayout.Label(descToShow, style, UnityEngine.GUILayout.ExpandHeight(true));
             UnityEngine.GUILayout.EndScrollView();
             // Touch scrolling runs only on Repaint, so it is applied once per frame and not once
             // per GUI event.
@@ -498,7 +489,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                 showMsg = false;
             }
         }
-        return;
     }
 
     public virtual void calibrate()
@@ -522,7 +512,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             calibrateVal.y = 37.786827f - (UnityEngine.Input.location.lastData.latitude - 37.775047f) - 37.775047f;
             useCalibration = !useCalibration;
         }
-        return;
     }
 
     /// <summary>
@@ -531,7 +520,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
     public virtual void OnApplicationPause()
     {
         UnityEngine.Application.Quit();
-        return;
     }
 
     public virtual UnityEngine.Vector2 getCameraPos()
@@ -597,13 +585,11 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
     {
         // Sent to the server only. The data needs a networkView on this object.
         networkView.RPC("ReceiveInfoFromClient", UnityEngine.RPCMode.Server, new object[] { someInfo });
-        return;
     }
 
     [UnityEngine.RPC]
     public virtual void ReceiveInfoFromClient(string data)
     {
-        return;
     }
 
     public virtual void Update()
@@ -751,7 +737,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         {
             // Only our own "Player(Clone)" follows the camera. Its rotation keeps only the yaw, so
             // other players see an upright avatar.
-            UnityEngine.GameObject[] objects = ((UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject)));
+            UnityEngine.GameObject[] objects = (UnityEngine.GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.GameObject));
             for (int index = 0; index < objects.Length; ++index)
             {
                 if (objects[index].name == "Player(Clone)" && objects[index].networkView.isMine)
@@ -774,7 +760,6 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             accum = 0;
             frames = 0;
         }
-        return;
     }
 
     /// <summary>
@@ -816,11 +801,9 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                 }
             }
         }
-        return;
     }
 
     public virtual void Main()
     {
-        return;
     }
 }
