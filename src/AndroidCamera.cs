@@ -527,15 +527,14 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         UnityEngine.Vector2 result = new UnityEngine.Vector2();
         result.x = UnityEngine.Input.location.lastData.longitude + calibrateVal.x - conversionCoord.x;
         result.y = UnityEngine.Input.location.lastData.latitude + calibrateVal.y - conversionCoord.y;
-        float degToRad = 0.017453292f;
         // These two lines project the calibrated latitude and longitude onto a plane around
         // conversionCoord, with 6371000 as the earth radius in metres. Near the origin, a
         // longitude difference of 0.001 degrees gives about 6371000 * cos(37.775) * 0.001 *
         // 0.017453 ≈ 88 m on x.
-        result.x = 6371000 * UnityEngine.Mathf.Cos(degToRad * (UnityEngine.Input.location.lastData.latitude + calibrateVal.y)) * UnityEngine.Mathf.Sin(degToRad * result.x);
+        result.x = 6371000 * UnityEngine.Mathf.Cos(UnityEngine.Mathf.Deg2Rad * (UnityEngine.Input.location.lastData.latitude + calibrateVal.y)) * UnityEngine.Mathf.Sin(UnityEngine.Mathf.Deg2Rad * result.x);
         // This is the north-south distance from the origin latitude, in metres, and it becomes
         // world z. It uses the full calibrated latitude, not the difference held in result.y.
-        result.y = 6371000 * (UnityEngine.Mathf.Cos(conversionCoord.y * degToRad) * UnityEngine.Mathf.Sin((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * degToRad) - UnityEngine.Mathf.Sin(conversionCoord.y * degToRad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * degToRad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.longitude + calibrateVal.x - conversionCoord.x) * degToRad));
+        result.y = 6371000 * (UnityEngine.Mathf.Cos(conversionCoord.y * UnityEngine.Mathf.Deg2Rad) * UnityEngine.Mathf.Sin((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * UnityEngine.Mathf.Deg2Rad) - UnityEngine.Mathf.Sin(conversionCoord.y * UnityEngine.Mathf.Deg2Rad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.latitude + calibrateVal.y) * UnityEngine.Mathf.Deg2Rad) * UnityEngine.Mathf.Cos((UnityEngine.Input.location.lastData.longitude + calibrateVal.x - conversionCoord.x) * UnityEngine.Mathf.Deg2Rad));
         UnityEngine.RaycastHit hit = default(UnityEngine.RaycastHit);
         UnityEngine.Vector3 origin = default(UnityEngine.Vector3);
         origin.x = result.x;
@@ -543,42 +542,32 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         // decides the camera height.
         origin.y = 2;
         origin.z = result.y;
-        UnityEngine.Vector3 down = default(UnityEngine.Vector3);
-        down.x = 0;
-        down.y = -1;
-        down.z = 0;
-        UnityEngine.Vector2 returnValue;
         if (useNavMesh)
         {
-            if (UnityEngine.Physics.Raycast(origin, down, out hit, float.PositiveInfinity))
+            if (UnityEngine.Physics.Raycast(origin, UnityEngine.Vector3.down, out hit, float.PositiveInfinity))
             {
                 // A hit on the object named "navMesh_" keeps eye height at 2.7. Any other hit, or
-                // no hit, lifts the camera to 20. The returned position is the same in every
-                // branch; only cameraPosY differs.
+                // no hit, lifts the camera to 20.
                 if (hit.collider.gameObject.name == "navMesh_")
                 {
                     cameraPosY = 2.7f;
-                    returnValue = result;
                 }
                 else
                 {
                     cameraPosY = 20;
-                    returnValue = result;
                 }
             }
             else
             {
                 cameraPosY = 20;
-                returnValue = result;
             }
         }
         else
         {
             // With the navigation mesh turned off, eye height is always 2.7.
             cameraPosY = 2.7f;
-            returnValue = result;
         }
-        return returnValue;
+        return result;
     }
 
     public virtual void sendDataToServer(string someInfo)

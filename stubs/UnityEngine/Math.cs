@@ -64,6 +64,11 @@ namespace UnityEngine
             get { return new Vector3(0, 1, 0); }
         }
 
+        public static Vector3 down
+        {
+            get { return new Vector3(0, -1, 0); }
+        }
+
         public static Vector3 forward
         {
             get { return new Vector3(0, 0, 1); }
