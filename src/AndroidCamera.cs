@@ -187,11 +187,10 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         init = false;
         perc = 0;
         UnityEngine.Vector3 skyPosition = default(UnityEngine.Vector3);
-        UnityEngine.Quaternion skyRotation = default(UnityEngine.Quaternion);
+        UnityEngine.Quaternion skyRotation = UnityEngine.Quaternion.identity;
         skyPosition.x = 862.0623f;
         skyPosition.y = 0;
         skyPosition.z = 821.9686f;
-        skyRotation.Set(0, 0, 0, 1);
         daySkyBox = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyDay"), skyPosition, skyRotation);
         nightSkyBox = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("skyNight"), skyPosition, skyRotation);
         sunLight = UnityEngine.GameObject.Find("sunLight");
@@ -252,8 +251,8 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             gyro.enabled = true;
             camParent.transform.eulerAngles = new UnityEngine.Vector3(90, 180, 0);
             quatMult = new UnityEngine.Quaternion(0, 0, 1, 0);
-            // -1 stops the screen from sleeping while the gyroscope drives the view.
-            UnityEngine.Screen.sleepTimeout = -1;
+            // The screen does not sleep while the gyroscope drives the view.
+            UnityEngine.Screen.sleepTimeout = UnityEngine.SleepTimeout.NeverSleep;
         }
     }
 

@@ -96,10 +96,9 @@ public class FPSCamera : MonoBehaviour
         float ortho = 850f;
         mat_ortho = Matrix4x4.Ortho(-ortho * cam.aspect, ortho * cam.aspect, -ortho, ortho, cam.near, cam.far);
         Vector3 position = new Vector3(862.0623f, 0, 821.9686f);
-        Quaternion rotation = new Quaternion();
-        rotation.Set(0, 0, 0, 1);
-        daySkyBox = Instantiate((UnityEngine.Resources.Load("skyDay")), position, rotation) as GameObject;
-        nightSkyBox = Instantiate((UnityEngine.Resources.Load("skyNight")), position, rotation) as GameObject;
+        Quaternion rotation = Quaternion.identity;
+        daySkyBox = Instantiate(UnityEngine.Resources.Load("skyDay"), position, rotation) as GameObject;
+        nightSkyBox = Instantiate(UnityEngine.Resources.Load("skyNight"), position, rotation) as GameObject;
         // Day covers local hours 6 through 20 inclusive. For example 20:59 is day, 21:00 is night
         // and 05:59 is night.
         this.isDay = ((System.DateTime.Now.Hour < 06) || (System.DateTime.Now.Hour > 20)) ? false : true;

@@ -135,14 +135,6 @@ namespace UnityEngine
             get { return new Quaternion(0, 0, 0, 1); }
         }
 
-        public void Set(float newX, float newY, float newZ, float newW)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
             return new Quaternion(
