@@ -157,16 +157,13 @@ public class FPSCamera : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        GUIStyle box = null;
-        GUIStyle button = null;
-        GUIStyle textField = null;
         // These change the shared GUI.skin styles, so the font sticks for every later GUI call
         // using the skin. style must be set in the inspector.
-        box = GUI.skin.box;
+        GUIStyle box = GUI.skin.box;
         box.font = style.font;
-        button = GUI.skin.button;
+        GUIStyle button = GUI.skin.button;
         button.font = style.font;
-        textField = GUI.skin.textField;
+        GUIStyle textField = GUI.skin.textField;
         textField.font = style.font;
         Ray ray = new Ray();
         RaycastHit hit = new RaycastHit();
@@ -259,19 +256,19 @@ public class FPSCamera : MonoBehaviour
                     // Waits up to 200 ms to send disconnect notices before dropping the
                     // connection.
                     Network.Disconnect(200);
-                    int index0 = 0;
-                    GameObject[] array0 = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
-                    int length0 = array0.Length;
-                    for (; index0 < length0; index0++)
+                    int index = 0;
+                    GameObject[] array = GameObject.FindObjectsOfType(typeof(GameObject)) as GameObject[];
+                    int length = array.Length;
+                    for (; index < length; index++)
                     {
                         // This clears every Player copy and its owner's objects, not just this
                         // peer's.
-                        if (array0[index0].name == "Player(Clone)")
+                        if (array[index].name == "Player(Clone)")
                         {
-                            Network.RemoveRPCs(array0[index0].networkView.viewID);
-                            Network.Destroy(array0[index0].networkView.viewID);
-                            Network.RemoveRPCs(array0[index0].networkView.owner);
-                            Network.DestroyPlayerObjects(array0[index0].networkView.owner);
+                            Network.RemoveRPCs(array[index].networkView.viewID);
+                            Network.Destroy(array[index].networkView.viewID);
+                            Network.RemoveRPCs(array[index].networkView.owner);
+                            Network.DestroyPlayerObjects(array[index].networkView.owner);
                         }
                     }
                 }
