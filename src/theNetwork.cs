@@ -71,12 +71,11 @@ public class theNetwork : MonoBehaviour
 				Network.Disconnect(200);
 			}
 		}
-		var vec = new Vector3();
 		// Looks up the spawned player by its clone name; the label is hidden until one exists.
 		GameObject player = GameObject.Find("Player(Clone)");
 		if (player == null)
 			return;
-		vec = player.transform.position;
+		var vec = player.transform.position;
 		GUI.Label(new Rect(200, 200, 1000, 1000), "vec : " + vec.x + " " + vec.y + " " + vec.z); 
 	}
 
