@@ -8,7 +8,7 @@ public class navMeshScript : MonoBehaviour
 	/// Holds the name of the last contacted collider named "Graphics"; it is never cleared, so the
 	/// label keeps showing it after contact ends.
 	/// </summary>
-	private string v;
+	private string contactName;
     public navMeshScript()
     {
     }
@@ -23,29 +23,29 @@ public class navMeshScript : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        GUI.Label(new Rect(0, 0, 300, 300), v);
+        GUI.Label(new Rect(0, 0, 300, 300), contactName);
     }
 
     public virtual void OnCollisionEnter(Collision collision)
     {
-        ContactPoint[] it = collision.contacts;
-        for (int i = 0, goal = it.Length; i < goal; i++)
+        ContactPoint[] contacts = collision.contacts;
+        for (int i = 0, count = contacts.Length; i < count; i++)
         {
             // The name check is case-sensitive and exact; other colliders touching the body leave
-            // v unchanged.
-            if (it[i].otherCollider.name.Equals("Graphics"))
-                v = it[i].otherCollider.name;
+            // contactName unchanged.
+            if (contacts[i].otherCollider.name.Equals("Graphics"))
+                contactName = contacts[i].otherCollider.name;
         }
     }
 
     public virtual void OnCollisionStay(Collision collisionInfo)
     {
         // Same check as on entry, repeated each physics step while contact lasts.
-        ContactPoint[] it = collisionInfo.contacts;
-        for (int i = 0, goal = it.Length; i < goal; i++)
+        ContactPoint[] contacts = collisionInfo.contacts;
+        for (int i = 0, count = contacts.Length; i < count; i++)
         {
-            if (it[i].otherCollider.name.Equals("Graphics"))
-                v = it[i].otherCollider.name;
+            if (contacts[i].otherCollider.name.Equals("Graphics"))
+                contactName = contacts[i].otherCollider.name;
         }
     }
 
