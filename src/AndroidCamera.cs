@@ -14,7 +14,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
 
     private  bool locationBool;
 
-    private  UnityEngine.Vector2 v;
+    private  UnityEngine.Vector2 cameraPos;
 
     private  int ind;
 
@@ -44,9 +44,9 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
 
     private  UnityEngine.Camera cam;
 
-    private  UnityEngine.Vector3 actualpos;
+    private  UnityEngine.Vector3 startPos;
 
-    private  UnityEngine.Vector3 tmpPos;
+    private  UnityEngine.Vector3 targetPos;
 
     private  bool init;
 
@@ -587,7 +587,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
         UnityEngine.Vector3 position;
         if (locationBool && UnityEngine.Input.location.status == UnityEngine.LocationServiceStatus.Running && !map_view)
         {
-            v = getCameraPos();
+            cameraPos = getCameraPos();
             position = transform.position;
             position.y = cameraPosY;
             transform.position = position;
@@ -595,12 +595,12 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             {
                 // A new GPS fix restarts the glide from the point drawn last (lrpPos), so the
                 // camera does not jump back to the old fix.
-                if (tmpPos.x != v.x || tmpPos.z != v.y)
+                if (targetPos.x != cameraPos.x || targetPos.z != cameraPos.y)
                 {
-                    actualpos = lrpPos;
-                    tmpPos.x = v.x;
-                    tmpPos.y = cameraPosY;
-                    tmpPos.z = v.y;
+                    startPos = lrpPos;
+                    targetPos.x = cameraPos.x;
+                    targetPos.y = cameraPosY;
+                    targetPos.z = cameraPos.y;
                     perc = 0;
                 }
                 // perc grows by 0.0125 per frame, so the glide to a new fix takes 1/0.0125 = 80
@@ -608,7 +608,7 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                 if (!(perc >= 1))
                 {
                     // y comes from cameraPosY, set above, so only x and z are interpolated.
-                    lrpPos = D3DXVec3Lerp(actualpos, tmpPos, perc);
+                    lrpPos = D3DXVec3Lerp(startPos, targetPos, perc);
                     position = transform.position;
                     position.x = lrpPos.x;
                     position.z = lrpPos.z;
@@ -631,16 +631,16 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
                 // The first update places the camera directly on the fix. Both interpolation ends
                 // start there, so there is no glide from the scene origin.
                 init = true;
-                transform.position = new UnityEngine.Vector3(v.x, cameraPosY, v.y);
+                transform.position = new UnityEngine.Vector3(cameraPos.x, cameraPosY, cameraPos.y);
                 position = icon_3d.position;
                 position.y = -200;
                 icon_3d.position = position;
-                tmpPos.x = v.x;
-                tmpPos.y = cameraPosY;
-                tmpPos.z = v.y;
-                actualpos.x = v.x;
-                actualpos.y = cameraPosY;
-                actualpos.z = v.y;
+                targetPos.x = cameraPos.x;
+                targetPos.y = cameraPosY;
+                targetPos.z = cameraPos.y;
+                startPos.x = cameraPos.x;
+                startPos.y = cameraPosY;
+                startPos.z = cameraPos.y;
             }
         }
         else
@@ -653,10 +653,10 @@ public class AndroidCamera : UnityEngine.MonoBehaviour
             transform.position = position;
             if (map_view)
             {
-                v = getCameraPos();
+                cameraPos = getCameraPos();
                 // In map view the icon marks the GPS position, 20 units under the camera at
                 // mv_altitude. In the other views it is parked at y = -200.
-                icon_3d.position = new UnityEngine.Vector3(v.x, mv_altitude - 20, v.y);
+                icon_3d.position = new UnityEngine.Vector3(cameraPos.x, mv_altitude - 20, cameraPos.y);
                 position = transform.position;
                 position.y = mv_altitude;
                 transform.position = position;
